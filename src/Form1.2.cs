@@ -247,7 +247,13 @@ namespace dv4mini
 					System.IO.File.Copy(Application.UserAppDataPath + "//dv4mini_backup.cfg", Application.UserAppDataPath + "//dv4mini.cfg", true);
 					readConfig(Application.UserAppDataPath + "//dv4mini.cfg");
 				}
-				catch { }
+				catch
+				{
+					// First start, no settings saved yet: fill the form from the defaults.
+					setQRGs();
+					populateListboxes();
+					setMasterListbox();
+				}
 			}
 
 			// Module must be exactly one character; anything else falls back to D.

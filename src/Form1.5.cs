@@ -7,53 +7,12 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
+using PririRia = dv4mini.KMcalc;
 
 namespace dv4mini
 {
     public partial class Form1 : System.Windows.Forms.Form
     {
-        private const int TOGUI_INETQUAL = 15;
-        private int newDevice;
-        private int checkLinkedList;
-        private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.TabPage tabPage1;
-        private System.Windows.Forms.ListBox lb_refport;
-        private System.Windows.Forms.ListBox lb_refname;
-        private System.Windows.Forms.Label label9;
-        private System.Windows.Forms.GroupBox gb_info;
-        private System.Windows.Forms.RichTextBox rtb_info;
-        private System.Windows.Forms.RichTextBox rtb_conncalls;
-        private System.Windows.Forms.Panel panel_qrz;
-        private System.Windows.Forms.Label lb_picinfo;
-        private System.Windows.Forms.CheckBox cb_hamnet;
-        private System.Windows.Forms.TextBox tb_c4fm_repeatercall;
-        private System.Windows.Forms.RichTextBox rtb_refinfo;
-        private System.Windows.Forms.GroupBox groupBox_network;
-        private System.Windows.Forms.ListBox lb_dv4miniIPs;
-        private System.Windows.Forms.CheckBox cb_autoconnect;
-        private System.Windows.Forms.TextBox tb_fixurl;
-        private System.Windows.Forms.CheckBox cb_fixurl;
-        private System.Windows.Forms.RadioButton rb_local;
-        private System.Windows.Forms.Button bt_dmrscan;
-        private System.Windows.Forms.Label lb_dmrscn;
-        private UdpClient udpc;
-
-        private Byte[] lastConnectedStickMAC;
-        private bool localmode;
-        private reflisten refl;
-        private qrz wqrz;
-        private bool searchdv4mini;
-        Byte[] mac;
-        Char language;
-        Char opmode;
-        int doset;
-        List<dv_serials> dv_slist;
-        int lasttotal;
-        string lastref;
-        string lastport;
-        string lastrefstring;
-        Font picfont;
-
         void SetDCSLinkList()
         {
             int cnt = 0;

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
+using Wqrz;
 
 namespace dv4mini
 {
@@ -94,6 +95,9 @@ namespace dv4mini
         private char opmode = 'D';
         private string actSerial = "";
 
+        // RSSI history length in samples (one a second, so an hour) and BER ring size.
+        private const int arrlen = 3600;
+        private const int maxberanz = 10;
         private Int16[] rssiarr = new Int16[arrlen];
         private byte dmrrefmode = 2;
         private byte dstarrefmode;
