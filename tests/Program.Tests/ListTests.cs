@@ -19,6 +19,7 @@ namespace Program.Tests
             reflisten refl = Get<reflisten>(f, "refl");
             Assert.True(refl.ListsAvailable());
             Assert.True(refl.fcsloaded && refl.pcsloaded && refl.dmrts1loaded && refl.masterloaded && refl.branddmrloaded && refl.brandmasterloaded);
+            System.Threading.Thread.Sleep(500);  // copies written by the other panels' loads
             var lists = (Dictionary<string, List<string[]>>)typeof(reflisten).GetField("lists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             lock (lists) lists.Clear();
             Assert.False(refl.ListsAvailable());

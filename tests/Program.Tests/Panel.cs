@@ -89,7 +89,9 @@ namespace Program.Tests
             while (true)
             {
                 IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
-                byte[] b = u.Receive(ref ep);
+                byte[] b;
+                try { b = u.Receive(ref ep); }
+                catch (SocketException) when (cmd >= 0) { throw new Exception("no command " + cmd + " from the panel"); }
                 panel = ep;
                 if (!rx.IsAlive) rx.Start();
                 if (b[1] == cmd) return b;
