@@ -1,5 +1,3 @@
-using System;
-
 namespace dv4mini
 {
     /// <summary>
