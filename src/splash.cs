@@ -14,9 +14,9 @@ namespace dv4mini
             l.Dock = DockStyle.Fill;
             l.TextAlign = ContentAlignment.MiddleCenter;
             l.Font = new Font("Arial", 12);
-            l.Text = "DV4mini Control Panel\n\nloading lists ...";
+            l.Text = "Control Panel\n\nloading lists ...";
             Controls.Add(l);
-            Text = "DV4mini";
+            Text = "Control Panel";
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
             ClientSize = new Size(300, 120);
             ShowInTaskbar = false;
