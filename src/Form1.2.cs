@@ -271,9 +271,10 @@ namespace dv4mini
 		private bool readConfig(string fn)
 		{
             string tmp;
+			StreamReader sr = null;
 			try
 			{
-				StreamReader sr = new StreamReader(fn);				
+				sr = new StreamReader(fn);				
 				tb_callsign.Text = ReadString(sr).ToUpper();
 				tb_dmrid.Text = ReadString(sr);
 				string sm = ReadString(sr);
@@ -361,9 +362,14 @@ namespace dv4mini
 				{ 
 					cb_autoconnect.Checked = true; 
 				}
-				lastConnectedStickMAC[0] = Convert.ToByte(ReadString(sr));
-				lastConnectedStickMAC[1] = Convert.ToByte(ReadString(sr));
-				lastConnectedStickMAC[2] = Convert.ToByte(ReadString(sr));
+				// Older files end before the MAC lines; the last stick then stays unknown.
+				try
+				{
+					lastConnectedStickMAC[0] = Convert.ToByte(ReadString(sr));
+					lastConnectedStickMAC[1] = Convert.ToByte(ReadString(sr));
+					lastConnectedStickMAC[2] = Convert.ToByte(ReadString(sr));
+				}
+				catch { }
 				cb_fixurl.Checked = ((ReadString(sr) == "1") ? true : false);
 				tb_fixurl.Text = ReadString(sr).Trim();
 				dpmr_qrg = KMcalc.MyToDouble(ReadString(sr));
@@ -408,6 +414,7 @@ namespace dv4mini
 				e.ToString();
 				try
 				{
+					if (sr != null) sr.Close();
 					File.Delete(fn);
 				}
 				catch { }
@@ -644,7 +651,7 @@ namespace dv4mini
 								if (rb_mode_dmr.Checked)
 								{
 									status_connstatus.Text = "connected to " + lb_refname.Text;
-									if ((rb_mode_dmr.Checked) && (cb_dmrmasterlist.Text.Substring(0, 3) == "BR:")) status_connstatus.Text = status_connstatus.Text + " BR";
+									if ((rb_mode_dmr.Checked) && cb_dmrmasterlist.Text.StartsWith("BR:", StringComparison.Ordinal)) status_connstatus.Text = status_connstatus.Text + " BR";
 								}
 								else
 								{
@@ -876,7 +883,7 @@ namespace dv4mini
 								// h differs from the last heartbeat.
 								int datacnt = (refl.dcsloaded ? 1 : 0) | (refl.dmrts1loaded ? 2 : 0) | 
 									(refl.userloaded ? 4 : 0) | (refl.masterloaded ? 8 : 0) | 
-                                    (statics.listsread ? 16 : 0) | (checkLinkedList>0 ? 32 : 0 | (refl.branddmrloaded ? 64 : 0) | (refl.brandmasterloaded ? 128 : 0) | (refl.dcsloaded ? 256 : 0) | (refl.dcsloaded ? 512 : 0)|(refl.dmrts2loaded?2:1024));
+                                    (statics.listsread ? 16 : 0) | (checkLinkedList>0 ? 32 : 0) | (refl.branddmrloaded ? 64 : 0) | (refl.brandmasterloaded ? 128 : 0) | (refl.fcsloaded ? 256 : 0) | (refl.pcsloaded ? 512 : 0)|(refl.dmrts2loaded?1024:0);
 								if ((lasth != h) || (lastdatacnt!=datacnt))
 								{
 									tb_health.Text = "System Status:\r\n\r\n";

@@ -118,7 +118,7 @@ namespace dv4mini
 
         private void printHealth(String s, Color col)
         {
-            AppendTextOnce(new Font("Courier New", 8), col, Color.White, s, tb_health);
+            AppendTextOnce(healthfont, col, Color.White, s, tb_health);
         }
 
 
@@ -267,7 +267,7 @@ namespace dv4mini
             if (s.ToLower().Contains("disconnected"))
                 col = Color.Red;
 
-            AppendTextOnce(new Font("Courier New", 10), col, ftcol, s);
+            AppendTextOnce(debugfont, col, ftcol, s);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace dv4mini
                 if (s.Length > 1)
                 {
                     lasttext = s;
-                    AppendTextOnce(new Font("Courier New", 7.5f), col, SystemColors.Window, s + "\n", rtb_info);
+                    AppendTextOnce(infofont, col, SystemColors.Window, s + "\n", rtb_info);
                 }
             }
         }
@@ -834,11 +834,11 @@ namespace dv4mini
                     // stick gets the config sent repeatedly until it answers.
                     if (last.Substring(last.Length - 4) == ".255")
                     {
-                         AppendTextOnce(new Font("Courier New", 10), Color.Red, Color.White, "scanning for DV4minis ...\n");
+                         AppendTextOnce(debugfont, Color.Red, Color.White, "scanning for DV4minis ...\n");
                     }
                     else
                     {
-                        AppendTextOnce(new Font("Courier New", 10), Color.Red, Color.White, "searching DV4mini ..." + searchcnt.ToString() + " on " + RemoteAddress.ToString() + "\n");
+                        AppendTextOnce(debugfont, Color.Red, Color.White, "searching DV4mini ..." + searchcnt.ToString() + " on " + RemoteAddress.ToString() + "\n");
                         loadConfig();
                         sendConfig();
                         searchcnt++;
@@ -860,7 +860,7 @@ namespace dv4mini
 
                 if (heartbeatcnt * timer_time.Interval >= timeout_dv_serial)
                 {
-                    AppendTextOnce(new Font("Courier New", 10), Color.Red, Color.White, "connection to  " + RemoteAddress.ToString() + " lost\n");
+                    AppendTextOnce(debugfont, Color.Red, Color.White, "connection to  " + RemoteAddress.ToString() + " lost\n");
                     searchdv4mini = true;
                     heartbeatcnt = 0;
                     RemoteAddress = System.Net.IPAddress.Parse(KMcalc.GetMyBroadcastIP());
@@ -890,13 +890,15 @@ namespace dv4mini
                 if (cpuCounter != null)
                 {
                     usage = (int)cpuCounter.NextValue();
+                    cpuCounter.Dispose();
 
                     lb_cpuusage.Text = "CPU " + cores + " cores: " + usage.ToString() + " %";
                     pg_cpu.Value = usage;
                 }
 
                 // A new counter is made on every tick and primed. Its first NextValue carries no
-                // reading, so the value shown comes from the counter made on the previous tick.
+                // reading, so the value shown comes from the counter made on the previous tick,
+                // which is disposed once read.
                 cpuCounter = new PerformanceCounter("Processor", "% Processor Time", "_Total");
                 cpuCounter.NextValue();
             }

@@ -234,9 +234,9 @@ namespace dv4mini
           else
             g.DrawString(liner, this.font, Brushes.Gray, (float) (this.panel_rssi.Width - 30), (float) (y3 - 15));
         }
-        // Samples per pixel column. When rssirange is smaller than the panel width this is 0,
-        // index += 0 never advances, and only the ++x check ends the loop.
-        int rssifac = rssirange / this.panel_rssi.Width;
+        // Samples per pixel column, at least one: when rssirange is smaller than the panel width
+        // each column shows one sample.
+        int rssifac = Math.Max(1, rssirange / this.panel_rssi.Width);
         int startx = 0;
         int lasty = this.panel_rssi.Height - 1;
         int x = 0;
@@ -803,6 +803,7 @@ namespace dv4mini
         }
         Thread.Sleep(2500);
       }
+      udpClient.Close();
     }
   }
 }

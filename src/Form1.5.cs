@@ -324,13 +324,13 @@ namespace dv4mini
                 {
                     if (wqrz.qthstringvalid)
                     {
-                        Bitmap b=ScaleBitmap(resizedBitmap, panel_qrz.Width, panel_qrz.Height,wqrz.qthstring);
-                        graph.DrawImage(b, 0, 0);
+                        using (Bitmap b=ScaleBitmap(resizedBitmap, panel_qrz.Width, panel_qrz.Height,wqrz.qthstring))
+                            graph.DrawImage(b, 0, 0);
                     }
                     else
                     {
-                        Bitmap b=ScaleBitmap(resizedBitmap, panel_qrz.Width, panel_qrz.Height,wqrz.piccall);
-                        graph.DrawImage(b, 0, 0);
+                        using (Bitmap b=ScaleBitmap(resizedBitmap, panel_qrz.Width, panel_qrz.Height,wqrz.piccall))
+                            graph.DrawImage(b, 0, 0);
                     }
                 }
             }
@@ -693,6 +693,7 @@ namespace dv4mini
                 switchScanner(true);
 
             }
+            x.Dispose();
         }
 
         private void switchScanner(bool onoff)

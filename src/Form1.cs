@@ -76,7 +76,7 @@ namespace dv4mini
 
         private bool localmode = true;
 
-        private Queue rxqueue = new Queue();
+        private Queue rxqueue = Queue.Synchronized(new Queue());
 
         private reflisten refl = new reflisten();
 
@@ -178,6 +178,10 @@ namespace dv4mini
         string lastport = "";
         string lastrefstring = "";
         Font picfont = new Font("Arial", 12);
+        // One font for each message box, shared by all messages appended to it.
+        Font debugfont = new Font("Courier New", 10);
+        Font healthfont = new Font("Courier New", 8);
+        Font infofont = new Font("Courier New", 7.5f);
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Timer timer_rxudp;
@@ -399,7 +403,7 @@ namespace dv4mini
             }
             catch
             {
-                AppendTextOnce(new Font("Courier New", 10), Color.Red, Color.White, "Cannot start dv4mini software. Check system\n");
+                AppendTextOnce(debugfont, Color.Red, Color.White, "Cannot start dv4mini software. Check system\n");
             }
             udprx_thread = new Thread(udprxloop);
             udprx_thread.Name = "Thread: DV4mini GUI UDPread";
@@ -440,7 +444,8 @@ namespace dv4mini
                 // Gives the service a second to start before the GUI begins sending to it.
                 System.Threading.Thread.Sleep(1000);
             }
-            catch { }
+            // A service that cannot be started is reported by the caller.
+            catch { throw; }
         }
 
         private void PressScrollLock()
@@ -744,12 +749,12 @@ namespace dv4mini
                 else if (opmode == 'F')
                 {
                     lb_refname.Text = s.Substring(0, 6).Trim();
-                    lb_refport.Text = s.Substring(7, 2);
+                    lb_refport.Text = s.Substring(6, 2);
                 }
                 else
                 {
                     lb_refname.Text = s.Substring(0, 6).Trim();
-                    lb_refport.Text = s.Substring(7, 2);
+                    lb_refport.Text = s.Substring(6, 2);
                 }
             }
             catch

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using dv4mini;
@@ -108,6 +109,13 @@ namespace Program.Tests
                 Assert.True(Get<RadioButton>(g, "rb_network").Checked);
                 Assert.True(Get<CheckBox>(g, "cb_fixurl").Checked);
                 Assert.Equal("127.0.0.1", Get<TextBox>(g, "tb_fixurl").Text);
+
+                // A file of an older version ends before the last stick's MAC lines.
+                File.WriteAllLines(cfg, File.ReadAllLines(cfg).Take(39));
+                Get<TextBox>(g, "tb_callsign").Text = "";
+                Assert.True((bool)Call(g, "readConfig", cfg));
+                Assert.Equal("DL1ABC", Get<TextBox>(g, "tb_callsign").Text);
+                Assert.True(File.Exists(cfg));
             }
             finally
             {

@@ -92,6 +92,19 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void StoredC4fmConfigGivesReflectorAndRoom()
+        {
+            Form1 f = New();
+            byte[] c = Config("DL2XYZ", "439400000", "431800000");
+            KMcalc.InsertStringToByteArray(c, 15, 1, "F");
+            KMcalc.InsertStringToByteArray(c, 40, 8, "FCS00105");
+            Call(f, "stick_found", new rx_data(IPAddress.Loopback, 13920, Found(0, "fw V1.70", 0x34, c)));
+            Call(f, "loadConfig", (byte)0x00, (byte)0x12, (byte)0x34);
+            Assert.Equal("FCS001", Get<ListBox>(f, "lb_refname").Text);
+            Assert.Equal("05", Get<ListBox>(f, "lb_refport").Text);
+        }
+
+        [Fact]
         public void EditsPowerAndLinkGoToTheStick()
         {
             Form1 f = WithEntries();
