@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
-using PririRia = dv4mini.KMcalc;
 
 namespace dv4mini
 {
@@ -424,7 +423,7 @@ namespace dv4mini
 
         private void tb_c4fm_repeatercall_TextChanged(object sender, System.EventArgs e)
         {
-            if (!PririRia.CheckCallsign(tb_c4fm_repeatercall.Text))
+            if (!KMcalc.CheckCallsign(tb_c4fm_repeatercall.Text))
             {
                 tb_c4fm_repeatercall.BackColor = System.Drawing.Color.LightPink;
             }
@@ -470,7 +469,7 @@ namespace dv4mini
                 }
             }
             else
-                this.udpc.Send(adipacket, 2, PririRia.GetMyBroadcastIP(), 13920);
+                this.udpc.Send(adipacket, 2, KMcalc.GetMyBroadcastIP(), 13920);
         }
 
         /// <summary>
@@ -528,7 +527,7 @@ namespace dv4mini
             }
             //just take one on this machine
             {
-                string[] iplist = PririRia.getOwnIPs();
+                string[] iplist = KMcalc.getOwnIPs();
                 if (iplist != null)
                 {
                     int idx = -1;
@@ -710,12 +709,12 @@ namespace dv4mini
             if (!onoff)
             {
                 bt_dmrscan.BackColor=Color.Transparent;
-                Byte[] x = PririRia.StringToByteArray(s);
+                Byte[] x = KMcalc.StringToByteArray(s);
                 udpSend(11, x, false);
                 return;
             }
             bt_dmrscan.BackColor = Color.Gold;
-            Byte[] z = PririRia.StringToByteArray(statics.DMRscanstring);
+            Byte[] z = KMcalc.StringToByteArray(statics.DMRscanstring);
             udpSend(11, z, false);
         }
 
@@ -735,7 +734,7 @@ namespace dv4mini
             // target.
             switchScanner(false);
 
-            Byte[] x = PririRia.StringToByteArray("4999");
+            Byte[] x = KMcalc.StringToByteArray("4999");
             udpSend(2, x, false);
 
         }

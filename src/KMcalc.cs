@@ -10,7 +10,6 @@ namespace dv4mini
 {
     /// <summary>
     /// Helpers for the byte layouts of the UDP protocol, numbers and this machine's addresses.
-    /// Form1.5.cs names this class PririRia.
     /// </summary>
     public static class KMcalc
     {
