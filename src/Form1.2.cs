@@ -22,7 +22,7 @@ namespace dv4mini
 		{
 			try
 			{
-				if (d.rxd[0] == 13)       // general info packet
+				if (d.rxd[0] == TOGUI_FOUND)  // general info packet
 				{
 
 					if (cb_fixurl.Checked)
@@ -443,7 +443,7 @@ namespace dv4mini
 			try
 			{
 				byte[] b = new byte[1];			
-				udpSend(1, b, false);
+				udpSend(GUI_EXIT, b, false);
 			}
 			catch { }
 
@@ -498,7 +498,7 @@ namespace dv4mini
 					{
 						if (s.Length < 4) s = s.PadRight(4);
 						byte[] b = KMcalc.StringToByteArray(s);
-						udpSend(12, b, false);
+						udpSend(GUI_TS1REFLECTOR, b, false);
 						s = "4998";
 					}
 
@@ -519,7 +519,7 @@ namespace dv4mini
 				// Nothing is sent for an empty or one-character target.
 				if (s.Trim().Length <= 1) return;
 				byte[] b = KMcalc.StringToByteArray(s);
-				udpSend(2, b, false);
+				udpSend(GUI_REFLECTOR, b, false);
 				sendConfig();
 			}
 
@@ -532,7 +532,7 @@ namespace dv4mini
 			// disconnect
 			switchScanner(false);
 			byte[] b = KMcalc.StringToByteArray("disconnect");
-			udpSend(2, b, false);
+			udpSend(GUI_REFLECTOR, b, false);
 			status_connstatus.ForeColor = Color.FromArgb(192, 192, 255);
 			status_connstatus.Text = "disconnected";
 			AppendInfo(status_connstatus.Text, Color.Blue);
@@ -554,10 +554,10 @@ namespace dv4mini
 
 					switch (b[0])    // switch command type
 					{
-						case 13:         // general info
+						case TOGUI_FOUND:  // general info
 							stick_found(rxdata);
 							break;
-						case 2:          // firmware version						
+						case TOGUI_VERSION:  // firmware version						
 							try
 							{
 								if (searchdv4mini)
@@ -583,10 +583,10 @@ namespace dv4mini
 								debug("TOGUI_VERSION" + ft.ToString());
 							}
 							break;
-						case 8:          // after flash, we know it works
+						case TOGUI_REQUESTCONFIG:  // after flash, we know it works
 							doset = 1;
 							break;
-						case 0:          // debug data
+						case TOGUI_DEBUG:  // debug data
 							try
 							{
 								string s=KMcalc.ByteArrayToString(b);
@@ -596,7 +596,7 @@ namespace dv4mini
 							}
 							catch (Exception) { }
 							break;
-						case 5:          // already linked
+						case TOGUI_CONNECTED:  // already linked
 							try
 							{
 								string s = KMcalc.ByteArrayToString(b);
@@ -663,7 +663,7 @@ namespace dv4mini
 							}
 							catch (Exception) { }
 							break;
-						case 16:         // scanner info
+						case TOGUI_MASTERINFO:  // scanner info
 
 							string s1 = KMcalc.ByteArrayToString(b);
 							if (s1.Substring(1, 1) == "1") 
@@ -684,7 +684,7 @@ namespace dv4mini
 							}							
 
 							break;
-						case 9:          // disconnected
+						case TOGUI_DISCONNECTED:  // disconnected
 							try
 							{
 								status_connstatus.ForeColor = Color.FromArgb(192, 192, 255);
@@ -696,11 +696,11 @@ namespace dv4mini
 								debug("TOGUI_DISCONNECTED" + pt.ToString());
 							}
 							break;
-						case 6:          // CCS registered
+						case TOGUI_CCSCONN:  // CCS registered
 							status_ccs.Text = "CCS7";
 							status_ccs.ForeColor = Color.DarkGreen;
 							break;
-						case 4:          // rx/tx state
+						case TOGUI_RXTX:  // rx/tx state
 							try
 							{
 								int rxx = b[1];
@@ -729,7 +729,7 @@ namespace dv4mini
 								debug("TOGUI_RXTX" + pt.ToString());
 							}
 							break;
-						case 10:         // firmware version
+						case TOGUI_ADFVERSION:  // firmware version
 							try
 							{
 								string s = KMcalc.ByteArrayToString(b);
@@ -758,13 +758,13 @@ namespace dv4mini
 							}
 							catch (Exception) { }
 							break;
-						case 14:         // bit error rate
+						case TOGUI_BER:  // bit error rate
 							showBER(b[1], b[2], b[3]);
 							break;
-						case 15:         // inetquality
+						case TOGUI_INETQUAL:  // inetquality
 							showInetQuality(b);
 							break;
-						case 12:         // callsign info
+						case TOGUI_URCALL:  // callsign info
 							if (b.Length > 6)
 							{
 								string s = KMcalc.ByteArrayToString(b, 1, b.Length - 1);
@@ -774,7 +774,7 @@ namespace dv4mini
                                 status_rxtx.Text = s;
 							}
 							break;
-                        case 11:         // station info
+                        case TOGUI_TALK:  // station info
                             try
                             {
                                 string s = KMcalc.ByteArrayToString(b);
@@ -806,7 +806,7 @@ namespace dv4mini
                             }
                             catch (Exception) { }
                             break;
-						case 3:          // rssi data
+						case TOGUI_RSSI:  // rssi data
 							try
 							{
 								int rxx = b[1];
@@ -868,7 +868,7 @@ namespace dv4mini
 								debug("TOGUI_RSSI" + pt.ToString());
 							}
 							break;
-						case 1:          // uart connected heartbeat
+						case TOGUI_HEARTBEAT:  // uart connected heartbeat
 							try
 							{
 								int h = b[4];
@@ -942,7 +942,7 @@ namespace dv4mini
 								debug("TOGUI_HEARTBEAT" + pt.ToString());
 							}
 							break;
-						case 7:          // firmware info
+						case TOGUI_REQUESTPAGE:  // firmware info
 							// Forwards the payload after the type byte to the flash routine.
 							byte[] fwin = new byte[b.Length - 1];
 							for (int i = 0; i < fwin.Length; i++)

@@ -854,7 +854,7 @@ namespace dv4mini
                 // compared with the timeout; when it runs out the panel goes back to broadcast
                 // search.
                 byte[] b = new byte[1];
-                udpSend(4, b, false);
+                udpSend(GUI_HEARTBEAT, b, false);
 
                 heartbeatcnt++;
 
@@ -1154,7 +1154,7 @@ namespace dv4mini
                 {
                     status_rxtx.BackColor = Color.DarkRed;
                     byte[] b = KMcalc.StringToByteArray("1");
-                    udpSend(13, b, false);
+                    udpSend(GUI_PTT, b, false);
                     oldptt = true;
                 }
             }
@@ -1164,7 +1164,7 @@ namespace dv4mini
                 {
                     status_rxtx.BackColor = SystemColors.Control;
                     byte[] b = KMcalc.StringToByteArray("0");
-                    udpSend(13, b, false);
+                    udpSend(GUI_PTT, b, false);
                     oldptt = false;
                 }
             }
@@ -1278,7 +1278,7 @@ namespace dv4mini
             b[0] = (byte)tb_power.Value;
 
             if(searchdv4mini==false)
-                udpSend(3, b, false);
+                udpSend(GUI_POWER, b, false);
 
             switch (b[0])
             {
@@ -1383,7 +1383,7 @@ namespace dv4mini
 
                 byte[] b = new byte[1];
                 b[0] = 0;
-                udpSend(5, b, false);
+                udpSend(GUI_BOOTLOAD, b, false);
 
                 
 

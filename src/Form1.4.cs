@@ -92,11 +92,11 @@ namespace dv4mini
       if (!flend)
       {
         // Opcode 6 carries an ordinary page. Opcode 7 carries the final, short page.
-        this.udpSend(6, tx, false);
+        this.udpSend(GUI_FWPAGE, tx, false);
       }
       else
       {
-        this.udpSend(7, tx, false);
+        this.udpSend(GUI_FWLASTPAGE, tx, false);
         this.lb_bootprogress.Text = this.language == '0' ? "firmware update finished, restart all software !!!" : "Firmwareupdate fertig, starte die Software neu !!!";
         if (this.language == '0')
           MessageBox.Show("Update finished. EXIT and RESTART SOFTWARE !!!", "PLEASE RESTART", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -741,9 +741,9 @@ namespace dv4mini
           {
             if (this.opmode == 'D')
             {
-              // For D-Star, an all-zero datagram sized TOGUI_INETQUAL is sent to UDP port 30051 of
+              // For D-Star, an all-zero 15-byte datagram is sent to UDP port 30051 of
               // the active DCS reflector.
-              byte[] dgram = new byte[TOGUI_INETQUAL];
+              byte[] dgram = new byte[15];
               IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(KMcalc.GetIP(statics.getactDCSrefIP())), 30051);
               udpClient.Send(dgram, dgram.Length, endPoint);
             }

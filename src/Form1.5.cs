@@ -96,7 +96,7 @@ namespace dv4mini
 
                 // Reloads the linked-list countdown on every parse that gets this far, whether or
                 // not the display is refreshed.
-                checkLinkedList = TOGUI_INETQUAL;
+                checkLinkedList = 15;
                 // The redraw is skipped only when count, reflector, selected module and raw text
                 // all match the last drawn state. Changing the module alone forces a redraw even
                 // when the list text is unchanged.
@@ -200,12 +200,12 @@ namespace dv4mini
                 AppendTextOnce(new System.Drawing.Font("Courier New", 8), Color.Black, System.Drawing.SystemColors.Window,  linkedtext + " total: " + Enumerable.Count(refil) + " Stations" + "\n", rtb_conncalls);
 
                 AppendTextOnce(new System.Drawing.Font("Courier New", 8), Color.Black, System.Drawing.SystemColors.Window,  "Module " + lb_refport.Text + " linked: " + link_i + " Stations" + "\n", rtb_conncalls);
-                // Walks the calls two per row, padding the first to TOGUI_INETQUAL (15) columns.
+                // Walks the calls two per row, padding the first to 15 columns.
                 // With an odd count, linkl[link_i] is the parked blank, so the last row still pads
                 // correctly.
                 for (int i = 0; i < link_i; i += 2)
                 {
-                    string xxx = linkl[i].PadRight(TOGUI_INETQUAL) + linkl[i + 1];
+                    string xxx = linkl[i].PadRight(15) + linkl[i + 1];
                     AppendTextOnce(new System.Drawing.Font("Courier New", 8), Color.Blue, System.Drawing.SystemColors.Window, xxx + "\n", rtb_conncalls);
                 }
                 rtb_conncalls.Invalidate();
@@ -442,7 +442,7 @@ namespace dv4mini
         private void bt_search()
         {
             // Only the first 2 bytes are sent, and the same length is used on every send below.
-            Byte[] adipacket = { 0x01, 0x09, 0x00 };
+            Byte[] adipacket = { UDP_SRC_GUI, GUI_SEARCH, 0x00 };
             // Local mode asks only a stick on this machine, over loopback.
             if (localmode)
             {
@@ -710,12 +710,12 @@ namespace dv4mini
             {
                 bt_dmrscan.BackColor=Color.Transparent;
                 Byte[] x = KMcalc.StringToByteArray(s);
-                udpSend(11, x, false);
+                udpSend(GUI_DMRSCANNER, x, false);
                 return;
             }
             bt_dmrscan.BackColor = Color.Gold;
             Byte[] z = KMcalc.StringToByteArray(statics.DMRscanstring);
-            udpSend(11, z, false);
+            udpSend(GUI_DMRSCANNER, z, false);
         }
 
         private void lb_dmrscn_Click(object sender, System.EventArgs e)
@@ -735,7 +735,7 @@ namespace dv4mini
             switchScanner(false);
 
             Byte[] x = KMcalc.StringToByteArray("4999");
-            udpSend(2, x, false);
+            udpSend(GUI_REFLECTOR, x, false);
 
         }
         protected override void Dispose(bool disposing)
