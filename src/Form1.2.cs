@@ -216,9 +216,9 @@ namespace dv4mini
 				if (cb_autoconnect.Checked) sw.WriteLine("1");
 				else sw.WriteLine("0");
 				// MAC bytes are written as decimal numbers so Convert.ToByte can read them back.
-				sw.WriteLine((int)lastConnectedStickMAC[0]);
-				sw.WriteLine((int)lastConnectedStickMAC[1]);
-				sw.WriteLine((int)lastConnectedStickMAC[2]);
+				sw.WriteLine(lastConnectedStickMAC[0]);
+				sw.WriteLine(lastConnectedStickMAC[1]);
+				sw.WriteLine(lastConnectedStickMAC[2]);
 				if (cb_fixurl.Checked) sw.WriteLine("1");
 				else sw.WriteLine("0");
 				sw.WriteLine(tb_fixurl.Text.Trim());

@@ -100,7 +100,7 @@ namespace dv4mini
 
             // Pushes a zero sample on every display refresh. Without fresh reports the shown value
             // decays toward the floor.
-            showBER((byte)0, (byte)0, (byte)0);
+            showBER(0, 0, 0);
         }
 
         /// <summary>
@@ -453,7 +453,7 @@ namespace dv4mini
                     if (rb_seldcs.Checked)
                     {
                         act_dcsname = (String)lb_refname.SelectedItem;
-                        act_dcsport = (String)lb_refport.SelectedItem.ToString();
+                        act_dcsport = lb_refport.SelectedItem.ToString();
 
                         if (act_dcsname != null && act_dcsport != null)
                             label_refDescription.Text = refl.GetDCSName(act_dcsname, act_dcsport);
@@ -463,13 +463,13 @@ namespace dv4mini
                     else if (rb_selxref.Checked)
                     {
                         act_xrefname = (String)lb_refname.SelectedItem;
-                        act_xrefport = (String)lb_refport.SelectedItem.ToString();
+                        act_xrefport = lb_refport.SelectedItem.ToString();
                     }
 
                     else
                     {
                         act_refname = (String)lb_refname.SelectedItem;
-                        act_refport = (String)lb_refport.SelectedItem.ToString();
+                        act_refport = lb_refport.SelectedItem.ToString();
                     }
                  
                 }

@@ -23,7 +23,7 @@ namespace dv4mini
       byte[] tx = new byte[522];
       // Little-endian assembly of the requested address. For example, bytes 00 40 00 00 give
       // 0x4000 = 16384.
-      uint adr = (uint) ((int) rx[0] + (int) rx[1] * 256 + (int) rx[2] * 256 * 256 + (int) rx[3] * 256 * 256 * 256);
+      uint adr = (uint) (rx[0] + rx[1] * 256 + rx[2] * 256 * 256 + rx[3] * 256 * 256 * 256);
       // Only the low 28 bits are kept as the flash address. The top nibble of rx[3] is ignored
       // here but still echoed back in tx[0].
       uint adrlong = adr & 268435455U;
@@ -40,13 +40,13 @@ namespace dv4mini
       tx[0] = rx[3];
       FileInfo info = new FileInfo(this.firmwarefile);
       long totallen = info.Length;
-      tx[7] = (byte) (uint) (totallen & (long) byte.MaxValue);
-      tx[6] = (byte) (totallen >> 8 & (long) byte.MaxValue);
-      tx[5] = (byte) (totallen >> 16 & (long) byte.MaxValue);
-      tx[4] = (byte) (totallen >> 24 & (long) byte.MaxValue);
+      tx[7] = (byte) (totallen & byte.MaxValue);
+      tx[6] = (byte) (totallen >> 8 & byte.MaxValue);
+      tx[5] = (byte) (totallen >> 16 & byte.MaxValue);
+      tx[4] = (byte) (totallen >> 24 & byte.MaxValue);
       // Percent done from the file offset. Example: offset 51200 of a 102400-byte file gives 50.
       // offset*100 is computed in uint and wraps for offsets above about 42.9 MB.
-      this.bootprogress = (int) ((long) (offset * 100U) / totallen);
+      this.bootprogress = (int) (offset * 100U / totallen);
       // The progress bar can reject a value outside its range. That case is only logged so the
       // page is still sent.
       try
@@ -57,13 +57,13 @@ namespace dv4mini
       {
         Console.WriteLine("PG value: " + this.bootprogress.ToString());
       }
-      BinaryReader br = new BinaryReader((Stream) File.Open(this.firmwarefile, FileMode.Open));
+      BinaryReader br = new BinaryReader(File.Open(this.firmwarefile, FileMode.Open));
       byte[] buf = new byte[1024];
       try
       {
         // The stream is reopened for every page and skipped forward one byte at a time, so each
         // page costs O(offset) reads.
-        for (int index = 0; (long) index < (long) offset; ++index)
+        for (int index = 0; index < offset; ++index)
           br.ReadByte();
         // A short read marks the last page. Its unread tail keeps the zeros buf was created with.
         // Clearing firmwarefile makes any later request return at the File.Exists check.
@@ -87,8 +87,8 @@ namespace dv4mini
       // The CRC covers the address, the length and the data (bytes 0..519). It is appended low
       // byte first.
       ushort checksum = cnew.calcCRC(tx, 520);
-      tx[520] = (byte) ((uint) checksum & (uint) byte.MaxValue);
-      tx[521] = (byte) ((uint) checksum >> 8 & (uint) byte.MaxValue);
+      tx[520] = (byte) (checksum & byte.MaxValue);
+      tx[521] = (byte) (checksum >> 8 & byte.MaxValue);
       if (!flend)
       {
         // Opcode 6 carries an ordinary page. Opcode 7 carries the final, short page.
@@ -136,7 +136,7 @@ namespace dv4mini
     /// </summary>
     private void cb_dmrmasterlist_SelectedIndexChanged(object sender, EventArgs e)
     {
-      this.button4_Click((object) null, (EventArgs) null);
+      this.button4_Click(null, null);
       string masterLinked = this.cb_dmrmasterlist.Text;
       string ip = this.refl.GetMasterIP(masterLinked);
       // An unknown master name maps to an empty IP, never null.
@@ -219,7 +219,7 @@ namespace dv4mini
         // The trackbar value is a number of samples, shown here as minutes at 60 per minute. For
         // example, 3600 gives "60 min.".
         string caption = "RSSI History " + (rssirange / 60).ToString() + " min.";
-        g.DrawString(caption, this.fontbig, Brushes.Gray, (float) (this.panel_rssi.Width / 3), 0.0f);
+        g.DrawString(caption, this.fontbig, Brushes.Gray, this.panel_rssi.Width / 3, 0.0f);
         // Horizontal grid lines every 5 dBm, strictly between mindBm and maxdBm. The topmost line
         // is labelled "dBm" instead of its value.
         for (int line = this.mindBm + 5; line < this.maxdBm; line += 5)
@@ -230,9 +230,9 @@ namespace dv4mini
           g.DrawLine(this.penlightgray, 0, y3, this.panel_rssi.Width - 1, y3);
           string liner = line.ToString();
           if (line == this.maxdBm - 5)
-            g.DrawString("dBm", this.font, Brushes.Gray, (float) (this.panel_rssi.Width - 30), (float) (y3 - 15));
+            g.DrawString("dBm", this.font, Brushes.Gray, this.panel_rssi.Width - 30, y3 - 15);
           else
-            g.DrawString(liner, this.font, Brushes.Gray, (float) (this.panel_rssi.Width - 30), (float) (y3 - 15));
+            g.DrawString(liner, this.font, Brushes.Gray, this.panel_rssi.Width - 30, y3 - 15);
         }
         // Samples per pixel column, at least one: when rssirange is smaller than the panel width
         // each column shows one sample.
@@ -241,9 +241,9 @@ namespace dv4mini
         int lasty = this.panel_rssi.Height - 1;
         int x = 0;
         int ypos = 0;
-        for (int index = 0; index < dv4mini.Form1.arrlen; index += rssifac)
+        for (int index = 0; index < arrlen; index += rssifac)
         {
-          int rssival = (int) this.rssiarr[index];
+          int rssival = this.rssiarr[index];
           if (rssifac > 1)
           {
             int rssisum = 0;
@@ -251,7 +251,7 @@ namespace dv4mini
             // samples. The inner loop can run past arrlen on the last group, and the catch stops
             // the drawing there.
             for (int calcindex = index; calcindex < index + rssifac; ++calcindex)
-              rssisum += (int) this.rssiarr[calcindex];
+              rssisum += this.rssiarr[calcindex];
             rssival = rssisum / rssifac;
           }
           // A sample equal to txdBm marks transmit time. It is drawn in red along the bottom edge
@@ -277,7 +277,7 @@ namespace dv4mini
             lasty = ypos;
           }
           startx = x;
-          if (++x >= dv4mini.Form1.arrlen)
+          if (++x >= arrlen)
             break;
         }
       }
@@ -299,7 +299,7 @@ namespace dv4mini
     {
       if (!this.rb_dmr_ts1.Checked)
         return;
-      this.dmrrefmode = (byte) 1;
+      this.dmrrefmode = 1;
       this.fillDMRrefList();
       this.setRefListbox();
     }
@@ -308,7 +308,7 @@ namespace dv4mini
     {
       if (!this.rb_dmr_ts2.Checked)
         return;
-      this.dmrrefmode = (byte) 2;
+      this.dmrrefmode = 2;
       this.fillDMRrefList();
       this.setRefListbox();
     }
@@ -317,7 +317,7 @@ namespace dv4mini
     {
       if (!this.rb_seldcs.Checked)
         return;
-      this.dstarrefmode = (byte) 0;
+      this.dstarrefmode = 0;
       this.fillDSrefList();
       this.setRefListbox();
     }
@@ -326,7 +326,7 @@ namespace dv4mini
     {
       if (!this.rb_selxref.Checked)
         return;
-      this.dstarrefmode = (byte) 1;
+      this.dstarrefmode = 1;
       this.fillDSrefList();
       this.setRefListbox();
     }
@@ -335,7 +335,7 @@ namespace dv4mini
     {
       if (!this.rb_selref.Checked)
         return;
-      this.dstarrefmode = (byte) 2;
+      this.dstarrefmode = 2;
       this.fillDSrefList();
       this.setRefListbox();
     }
@@ -346,13 +346,13 @@ namespace dv4mini
       {
         // dstarrefmode 0 is DCS with modules A–Z, 1 is XRF with A–E, and 2 is REF with A–E.
         // Duplicate DCS names are added only once.
-        if ((int) this.dstarrefmode == 0)
+        if (this.dstarrefmode == 0)
         {
           this.lb_refname.Items.Clear();
           foreach (string dcsreflectorNumber in this.refl.getDCSreflectorNumbers())
           {
-            if (!this.lb_refname.Items.Contains((object) dcsreflectorNumber))
-              this.lb_refname.Items.Add((object) dcsreflectorNumber);
+            if (!this.lb_refname.Items.Contains(dcsreflectorNumber))
+              this.lb_refname.Items.Add(dcsreflectorNumber);
           }
           string[] strArray = new string[26]
           {
@@ -385,9 +385,9 @@ namespace dv4mini
           };
           this.lb_refport.Items.Clear();
           for (int index = 0; index < strArray.Length; ++index)
-            this.lb_refport.Items.Add((object) strArray[index]);
+            this.lb_refport.Items.Add(strArray[index]);
         }
-        if ((int) this.dstarrefmode == 1)
+        if (this.dstarrefmode == 1)
         {
           string[] xrFnames = ReflectorIP.getXRFnames();
           // If the XRF list is null, the current list boxes are left as they were.
@@ -395,7 +395,7 @@ namespace dv4mini
           {
             this.lb_refname.Items.Clear();
             for (int index = 0; index < xrFnames.Length; ++index)
-              this.lb_refname.Items.Add((object) xrFnames[index]);
+              this.lb_refname.Items.Add(xrFnames[index]);
             string[] strArray = new string[5]
             {
               "A",
@@ -406,17 +406,17 @@ namespace dv4mini
             };
             this.lb_refport.Items.Clear();
             for (int index = 0; index < strArray.Length; ++index)
-              this.lb_refport.Items.Add((object) strArray[index]);
+              this.lb_refport.Items.Add(strArray[index]);
           }
           // Any exception is only logged, so the list boxes can be left half-filled.
           this.label_refDescription.Text = "";
         }
-        if ((int) this.dstarrefmode == 2)
+        if (this.dstarrefmode == 2)
         {
           string[] refNames = ReflectorIP.getREFnames();
           this.lb_refname.Items.Clear();
           for (int index = 0; index < refNames.Length; ++index)
-            this.lb_refname.Items.Add((object) refNames[index]);
+            this.lb_refname.Items.Add(refNames[index]);
           string[] strArray = new string[5]
           {
             "A",
@@ -427,7 +427,7 @@ namespace dv4mini
           };
           this.lb_refport.Items.Clear();
           for (int index = 0; index < strArray.Length; ++index)
-            this.lb_refport.Items.Add((object) strArray[index]);
+            this.lb_refport.Items.Add(strArray[index]);
           this.label_refDescription.Text = "";
         }
         this.showref();
@@ -444,17 +444,17 @@ namespace dv4mini
     /// </summary>
     private void fillDMRrefList()
     {
-      if ((int) this.dmrrefmode == 1)
+      if (this.dmrrefmode == 1)
       {
         this.lb_refname.Items.Clear();
         foreach (string ts1reflectorNumber in this.refl.getDMRTS1reflectorNumbers())
-          this.lb_refname.Items.Add((object) ts1reflectorNumber);
+          this.lb_refname.Items.Add(ts1reflectorNumber);
       }
-      if ((int) this.dmrrefmode != 2)
+      if (this.dmrrefmode != 2)
         return;
       this.lb_refname.Items.Clear();
       foreach (string reflectorNumber in this.refl.getDMRreflectorNumbers(this.cb_dmrmasterlist.Text))
-        this.lb_refname.Items.Add((object) reflectorNumber);
+        this.lb_refname.Items.Add(reflectorNumber);
     }
 
     private void fillFSrefList()
@@ -464,8 +464,8 @@ namespace dv4mini
         this.lb_refname.Items.Clear();
         foreach (string fcsreflectorNumber in this.refl.getFCSreflectorNumbers())
         {
-          if (!this.lb_refname.Items.Contains((object) fcsreflectorNumber))
-            this.lb_refname.Items.Add((object) fcsreflectorNumber);
+          if (!this.lb_refname.Items.Contains(fcsreflectorNumber))
+            this.lb_refname.Items.Add(fcsreflectorNumber);
         }
         // Port entries are two-digit "00".."99" here, whereas the DPMR branch of populateListboxes
         // adds "0".."99" without padding.
@@ -474,7 +474,7 @@ namespace dv4mini
           strArray[index] = index.ToString("00");
         this.lb_refport.Items.Clear();
         for (int index = 0; index < strArray.Length; ++index)
-          this.lb_refport.Items.Add((object) strArray[index]);
+          this.lb_refport.Items.Add(strArray[index]);
         this.showref();
       }
       catch (Exception ex)
@@ -490,15 +490,15 @@ namespace dv4mini
         this.lb_refname.Items.Clear();
         foreach (string pcsreflectorNumber in this.refl.getPCSreflectorNumbers())
         {
-          if (!this.lb_refname.Items.Contains((object) pcsreflectorNumber))
-            this.lb_refname.Items.Add((object) pcsreflectorNumber);
+          if (!this.lb_refname.Items.Contains(pcsreflectorNumber))
+            this.lb_refname.Items.Add(pcsreflectorNumber);
         }
         string[] strArray = new string[100];
         for (int index = 0; index < 100; ++index)
           strArray[index] = index.ToString("00");
         this.lb_refport.Items.Clear();
         for (int index = 0; index < strArray.Length; ++index)
-          this.lb_refport.Items.Add((object) strArray[index]);
+          this.lb_refport.Items.Add(strArray[index]);
         this.showref();
       }
       catch (Exception ex)
@@ -651,13 +651,13 @@ namespace dv4mini
           // group box.
           if (this.rb_mode_dmr.Checked && this.cb_dmrmasterlist.Text.StartsWith("BR:", StringComparison.Ordinal))
           {
-            this.dmrrefmode = (byte) 2;
+            this.dmrrefmode = 2;
             this.gpbox_dmr.Visible = false;
           }
           this.fillDMRrefList();
-          if ((int) this.dmrrefmode == 1)
+          if (this.dmrrefmode == 1)
             this.lb_refname.Text = this.act_dmrts1name;
-          if ((int) this.dmrrefmode == 2)
+          if (this.dmrrefmode == 2)
             this.lb_refname.Text = this.act_dmrts2name;
           if (this.rb_mode_dmr.Checked && this.cb_dmrmasterlist.Text.StartsWith("BR:", StringComparison.Ordinal))
           {
@@ -675,9 +675,9 @@ namespace dv4mini
           this.lb_refport.Visible = true;
           this.gpbox_dstar.Visible = false;
           this.gpbox_dmr.Visible = false;
-          this.lb_refname.Items.Add((object) "PCS001");
+          this.lb_refname.Items.Add("PCS001");
           for (int index = 0; index < 100; ++index)
-            this.lb_refport.Items.Add((object) index.ToString());
+            this.lb_refport.Items.Add(index.ToString());
           this.lb_refname.Text = this.act_pcsname;
           this.lb_refport.Text = this.act_pcsport;
           this.gb_dstar.Text = "DPMR";
@@ -689,7 +689,7 @@ namespace dv4mini
           this.gpbox_dmr.Visible = false;
           // This entry is removed right away, because fillFSrefList clears lb_refname first. The
           // same holds for "PCS001" before fillPSrefList.
-          this.lb_refname.Items.Add((object) "FCS001");
+          this.lb_refname.Items.Add("FCS001");
           this.fillFSrefList();
           this.lb_refname.Text = this.act_fcsname;
           this.lb_refport.Text = this.act_fcsport;
@@ -702,7 +702,7 @@ namespace dv4mini
           this.lb_refport.Visible = true;
           this.gpbox_dstar.Visible = false;
           this.gpbox_dmr.Visible = false;
-          this.lb_refname.Items.Add((object) "PCS001");
+          this.lb_refname.Items.Add("PCS001");
           this.fillPSrefList();
           this.lb_refname.Text = this.act_pcsname;
           this.lb_refport.Text = this.act_pcsport;
@@ -752,7 +752,7 @@ namespace dv4mini
               byte[] dgram = new byte[10];
               // For C4FM and P25 the request is a 10-byte datagram starting with byte 76, sent to
               // the C4FM server and port.
-              dgram[0] = (byte) 76;
+              dgram[0] = 76;
               IPEndPoint dstfEP = new IPEndPoint(IPAddress.Parse(KMcalc.GetIP(statics.getC4FM_IP())), statics.getC4FM_PORT());
               udpClient.Send(dgram, dgram.Length, dstfEP);
             }
@@ -768,7 +768,7 @@ namespace dv4mini
           {
             try
             {
-              byte[] rxdata = (byte[]) null;
+              byte[] rxdata = null;
               statics.listsread = true;
               udpClient.Client.ReceiveTimeout = 2000;
               if (this.opmode == 'D')

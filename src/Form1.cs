@@ -642,7 +642,7 @@ namespace dv4mini
                         setlanguage(KMcalc.ByteArrayToString(ds.cfg, 49, 1));              //Pos:49 len:1
                         setdmrmasterIP(KMcalc.ByteArrayToString(ds.cfg, 50, 15).Trim());     //Pos:50 len:15
                         // Reverses the tenths encoding used in sendConfig, so 5 becomes "0.5".
-                        cb_txbuffer.Text = ((double)(ds.cfg[65]) / 10.0).ToString();       //Pos:65 len:1
+                        cb_txbuffer.Text = (ds.cfg[65] / 10.0).ToString();       //Pos:65 len:1
                         cb_gateway.Checked = KMcalc.ByteArrayToString(ds.cfg, 66, 1) == "1" ? true : false; //Pos:66 len:1
                         cb_hamnet.Checked = KMcalc.ByteArrayToString(ds.cfg, 67, 1) == "1" ? true : false;  //Pos:67 len:1
                         tb_c4fm_repeatercall.Text = KMcalc.ByteArrayToString(ds.cfg, 68, 8).Trim();       //Pos:68 len:8  
