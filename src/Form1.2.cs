@@ -288,11 +288,11 @@ namespace dv4mini
 				ReadString(sr);
 				ReadString(sr);
 				cb_module.Text = ReadString(sr);
-				string sp = ReadString(sr);
+				string powerline = ReadString(sr);
 				int i = 9;
 				try
 				{
-					i = Convert.ToInt32(sp);
+					i = Convert.ToInt32(powerline);
 				}
 				catch { }
 				tb_power.Value = i;
@@ -308,12 +308,11 @@ namespace dv4mini
 				dmrmasterIP = ReadString(sr);
 				// Read directly so a missing line gives null, which Convert.ToInt32 turns into 0
 				// rather than keeping mindBm.
-				string sp2 = sr.ReadLine();
-				int i2;
-				i2 = mindBm;
+				string rssiresline = sr.ReadLine();
+				int i2 = mindBm;
 				try
 				{
-					i2= Convert.ToInt32(sp2);
+					i2= Convert.ToInt32(rssiresline);
 				}
 				catch { }
 				tb_rssires.Value = i2;
@@ -410,7 +409,7 @@ namespace dv4mini
 			}
 			catch (Exception e)
 			{
-				huhu = e;
+				readConfigError = e;
 				e.ToString();
 				try
 				{
@@ -750,7 +749,7 @@ namespace dv4mini
                                         if(KMcalc.MyToDouble(adfversion.Substring(1))<1.64 && !errorshown)
                                         {
                                             errorshown = true;
-                                            MessageBox.Show(vtest, "Firmware Version", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                            MessageBox.Show(versionwarning, "Firmware Version", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                         }
                                     }
                                     catch { }
@@ -818,13 +817,12 @@ namespace dv4mini
 									setQrgColor();
 									for (int i = 0; i < 6; i++)
 										mac[i] = b[i + 3];
-									string qq;
-									qq = System.BitConverter.ToString(mac);
-									if (actSerial != qq)
+									string serial = System.BitConverter.ToString(mac);
+									if (actSerial != serial)
 									{
-										statics.serialnumber = qq;
+										statics.serialnumber = serial;
 										makeTitle();
-										actSerial = qq;
+										actSerial = serial;
 									}
 								}
 

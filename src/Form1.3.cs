@@ -174,10 +174,8 @@ namespace dv4mini
             if (s.Contains("Talk on"))
             {
                 String[] sa = s.Split(new Char[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                String sign;
-                sign = sa[4];
-                String from;
-                from = sa[7] + " " + sa[8];
+                String sign = sa[4];
+                String from = sa[7] + " " + sa[8];
                 status_activity.Text = sign + " > " + from;
                 return;
             }
@@ -341,7 +339,7 @@ namespace dv4mini
 
 
 
-        private void lb_dcsname_SelectedIndexChanged(object sender, EventArgs e)
+        private void lb_refname_SelectedIndexChanged(object sender, EventArgs e)
         {
 
             showref();
@@ -351,7 +349,7 @@ namespace dv4mini
 
         }
 
-        private void lb_dcsport_SelectedIndexChanged(object sender, EventArgs e)
+        private void lb_refport_SelectedIndexChanged(object sender, EventArgs e)
         {
             showref();
             statics.showLinkedList = true;
@@ -1253,12 +1251,12 @@ namespace dv4mini
                 if (KMcalc.IsOwnIP(myip))
                     myip = "local";
 
-                String aa="";
+                String ambe="";
                 if(ambe_avail==true)
-                    aa=" AMBE ";
+                    ambe=" AMBE ";
 
 
-                this.Text = "DV4mini Control Panel ("+aa+"Stick  ID: " + serial + " V" + secdate + " @ " + myip +  ")";
+                this.Text = "DV4mini Control Panel ("+ambe+"Stick  ID: " + serial + " V" + secdate + " @ " + myip +  ")";
             }
 
             catch

@@ -174,7 +174,7 @@ namespace dv4mini
         this.rb_local.Text = "local mode (Stick on this PC)";
         this.rb_network.Text = "network mode (search for sticks in netwok)";
         this.textBox1.Text = "1. Download a new version from firmware-download.example\r\n2. Store the new file on the hard drive\r\n\r\n3. Click [Flash Firmware], see LED: first colored then permanent red. \r\n4. Open-File-Dialog: choose the firmware file on your hard drive\r\n5. wait until data are flashed into DV4mini (red progress bar)\r\n6. wait until DV4mini is restarted\r\n \r\nYou cannot destroy the DV4mini stick even if the update is interruped.\r\nIf the update fails, simply repeat it. If the bootloader does not start, refer the operating manual for instructions how to start it manually.";
-        this.vtest = "a new firmware V1.64 is required. Please download from firmware-download.example and flash it into the DV4mini";
+        this.versionwarning = "a new firmware V1.64 is required. Please download from firmware-download.example and flash it into the DV4mini";
         this.listload = "Cannot download DCS, DMR and USer Lists from the Reflector Servers. Is your internet connection ok ? Program will exit";
         this.listloadtitle = "Cannot Load Lists";
       }
@@ -200,7 +200,7 @@ namespace dv4mini
         this.rb_local.Text = "lokal (Stick an diesem PC)";
         this.rb_network.Text = "Netzwerk (suche Sticks im Netzwerk)";
         this.textBox1.Text = "1. Lade eine neue Version von firmware-download.example\r\n2. Speichere die neue Datei auf der Festplatte\r\n\r\n3. Klicke [Flash Firmware], die bunten LEDs flackern, dann leuchtet rot dauerhaft.\r\n4. Im Datei-Dialog: wähle die Firmwaredatei von der Festplatte aus\r\n5. warte bis der Flashvorgang beendet ist (roter Balken)\r\n6. warte bis DV4mini neu gestartet wurde\r\n\r\nFalls der Update unterbrochen wird oder fehlschlägt wiederhole ihn einfach.\r\nFalls der Bootloader nicht startet, starte ihn manuell wie im Handbuch beschrieben.";
-        this.vtest = "Firmwareversion 1.64 erforderlich, bitte von firmware-download.example herunterladen und in den DV4mini stick flashen";
+        this.versionwarning = "Firmwareversion 1.64 erforderlich, bitte von firmware-download.example herunterladen und in den DV4mini stick flashen";
         this.listload = "Kann die DCS, DMR und USer Listen nicht vom Reflector herunterladen. Ist die Internetverbindung OK ? Das Programm wird jetzt beendet.";
         this.listloadtitle = "keine Listen verfügbar";
       }

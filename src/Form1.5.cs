@@ -43,11 +43,11 @@ namespace dv4mini
 
                 // One station per line. A line that does not split into enough parts throws inside
                 // the per-line try and is dropped, so one bad line never aborts the whole list.
-                string[] refl = reflistSTR.Split('\n');//all stations
+                string[] lines = reflistSTR.Split('\n');//all stations
 
                 List<refinfo> refil = new List<refinfo>();
 
-                foreach (string gg in refl)
+                foreach (string line in lines)
                 {
                     try
                     {
@@ -59,7 +59,7 @@ namespace dv4mini
                         {
                             // DCS lines are "port,call". Port is kept as text because DCS modules
                             // are letters.
-                            string[] parts = gg.Split(',');
+                            string[] parts = line.Split(',');
                             xport = parts[0].Trim();
                             xcall = parts[1].Trim();
                         }
@@ -69,7 +69,7 @@ namespace dv4mini
                             // XRF lines are split on both ',' and '-', and the call and port are
                             // taken from the second and third pieces. The port must be numeric: a
                             // non-numeric port skips the station through the continue.
-                            string[] parts = gg.Split(new Char[] { ',', '-' }); 
+                            string[] parts = line.Split(new Char[] { ',', '-' }); 
                             xcall = parts[1].Trim();
                             xport = parts[2].Trim();
                             try
@@ -144,51 +144,51 @@ namespace dv4mini
                 int link_i = 0;
                 //first sorting
                 string aline = "";
-                foreach (refinfo gg in refil)
+                foreach (refinfo station in refil)
                 {
                     if (opmode == 'D')
                     {
-                        if (gg.port == lb_refport.Text)
+                        if (station.port == lb_refport.Text)
                         {
                             // The post-increment means link_i counts calls, and the blank written
                             // next is overwritten by the next call.
-                            linkl[link_i++] = gg.call;
+                            linkl[link_i++] = station.call;
                             linkl[link_i] = " ";
-                            aline+=gg.call;
+                            aline+=station.call;
                         }
                         try
                         {
                             // Maps the module letter to an index, e.g. 'A' (65) gives 0 and 'C'
                             // gives 2. A character below 'A' gives a negative index, which throws
                             // and is logged rather than counted.
-                            int z = Convert.ToInt32(gg.port[0]) - 65;
+                            int z = Convert.ToInt32(station.port[0]) - 65;
                             cntrs[z]++;
                         }
                         catch
                         {
-                            Console.WriteLine("2a: illegal number:<" + gg.port[0].ToString() + ">");
+                            Console.WriteLine("2a: illegal number:<" + station.port[0].ToString() + ">");
                         }
                     }
                     if (opmode == 'F' || opmode == 'P')
                     {
                         // Unlike the guarded counting code, this conversion has no local try.
-                        // Parsing at line 114 already ensured every XRF port is numeric.
-                        if (Convert.ToInt32(gg.port) == curport)
+                        // The parsing above already ensured every XRF port is numeric.
+                        if (Convert.ToInt32(station.port) == curport)
                         {
-                            linkl[link_i++] = gg.call;
+                            linkl[link_i++] = station.call;
                             linkl[link_i] = " ";
-                            aline+=gg.call;
+                            aline+=station.call;
                         }
                         try
                         {
                             // A numeric module above 99 falls outside cntrs and is logged by the
                             // catch.
-                            int z = Convert.ToInt32(gg.port);
+                            int z = Convert.ToInt32(station.port);
                             cntrs[z]++;
                         }
                         catch
                         {
-                            Console.WriteLine("3a: illegal number:<" + gg.port + ">" );
+                            Console.WriteLine("3a: illegal number:<" + station.port + ">" );
                         }
                     }
                 }
@@ -205,8 +205,8 @@ namespace dv4mini
                 // correctly.
                 for (int i = 0; i < link_i; i += 2)
                 {
-                    string xxx = linkl[i].PadRight(15) + linkl[i + 1];
-                    AppendTextOnce(new System.Drawing.Font("Courier New", 8), Color.Blue, System.Drawing.SystemColors.Window, xxx + "\n", rtb_conncalls);
+                    string row = linkl[i].PadRight(15) + linkl[i + 1];
+                    AppendTextOnce(new System.Drawing.Font("Courier New", 8), Color.Blue, System.Drawing.SystemColors.Window, row + "\n", rtb_conncalls);
                 }
                 rtb_conncalls.Invalidate();
                 //--end linked list
@@ -397,14 +397,13 @@ namespace dv4mini
                             }
                         }
 
-            // nw holds the height and ne the width, despite the names. Values are truncated to
-            // whole pixels.
-            int nw = (int)newhh;
-            int ne = (int)newww;
-            Bitmap resizedBitmap = new Bitmap(ne, nw);
+            // Values are truncated to whole pixels.
+            int height = (int)newhh;
+            int width = (int)newww;
+            Bitmap resizedBitmap = new Bitmap(width, height);
             using (Graphics gra1 = Graphics.FromImage(resizedBitmap))
             {
-                gra1.DrawImage(bm, 0, 0,ne,nw);
+                gra1.DrawImage(bm, 0, 0,width,height);
                 string[] parts=call.Split('&');
 
                 for (int i = 0; i < parts.Length; i++)

@@ -21,7 +21,7 @@ namespace dv4mini
         private UdpClient udpc = new UdpClient();
         private int RemotePort = 13920;
         private IPAddress RemoteAddress = IPAddress.Parse("255.255.255.255");
-        private string vtest = "";
+        private string versionwarning = "";
         private byte[] lastConnectedStickMAC = { 255, 255, 255 };
 
         //GUI to UDP
@@ -105,7 +105,7 @@ namespace dv4mini
         private bool connectreflector = false, doclose = false;
         private int starttick = 0;
 
-        Exception huhu;
+        Exception readConfigError;
 
         int cores = 1;
         int usage = 0;
@@ -617,7 +617,7 @@ namespace dv4mini
             }
         }
 
-        private void loadConfig(byte msb0, byte msb1, byte msb2)
+        private void loadConfig(byte m0, byte m1, byte m2)
         {
 
             try
@@ -626,7 +626,7 @@ namespace dv4mini
                 {
                     // Only entries with a received config (cfglen > 0) are applied, so a stick
                     // that has not yet reported keeps the current form values.
-                    if (ds.mac[0] == msb0 && ds.mac[1] == msb1 && ds.mac[2] == msb2 && ds.cfglen > 0)
+                    if (ds.mac[0] == m0 && ds.mac[1] == m1 && ds.mac[2] == m2 && ds.cfglen > 0)
                     {
                         tb_callsign.Text = KMcalc.ByteArrayToString(ds.cfg, 0, 7).Trim();  //Pos:0 len:7
                         cb_module.Text = KMcalc.ByteArrayToString(ds.cfg, 7, 1);           //Pos:7 len:1
@@ -652,9 +652,9 @@ namespace dv4mini
                     }
                 }
             }
-            catch (Exception blubb)
+            catch (Exception ex)
             {
-                debug("error loading Stick configuration:\n" + blubb.ToString());
+                debug("error loading Stick configuration:\n" + ex.ToString());
             }
         }
 
@@ -840,8 +840,8 @@ namespace dv4mini
             }
             else
             {
-                double t_rxqrg = KMcalc.MyToDouble(tb_txqrg.Text.Trim());
-                if (t_rxqrg > 450 || t_rxqrg < 144 || (t_rxqrg > 148 && t_rxqrg < 420)) return (false);
+                double d_txqrg = KMcalc.MyToDouble(tb_txqrg.Text.Trim());
+                if (d_txqrg > 450 || d_txqrg < 144 || (d_txqrg > 148 && d_txqrg < 420)) return (false);
             }
             return (true);
         }
@@ -903,14 +903,14 @@ namespace dv4mini
             {
                 try
                 {
-                    IPEndPoint dstEndPoint = new IPEndPoint(IPAddress.Any, 0);
+                    IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
                     // ReceiveTimeout is 1 ms (set in init_system), so this loop spins on timeout
                     // exceptions. That lets it recheck statics.running promptly. Received packets
                     // are queued for the UI timer.
-                    Byte[] receiveBytes = udpc.Receive(ref dstEndPoint);
+                    Byte[] receiveBytes = udpc.Receive(ref remoteEndPoint);
                     if (receiveBytes != null)
                     {
-                        rx_data rd = new rx_data(dstEndPoint.Address, dstEndPoint.Port, receiveBytes);
+                        rx_data rd = new rx_data(remoteEndPoint.Address, remoteEndPoint.Port, receiveBytes);
                         rxqueue.Enqueue(rd);
                     }
                 }
