@@ -423,29 +423,25 @@ namespace dv4mini
             }
         }
 
+        // A service that cannot be started is reported by the caller.
         private void StartStopLocalProcesses()
         {
-            try
+            cmd = new Process();
+            if (statics.os == 0)
             {
-                cmd = new Process();
-                if (statics.os == 0)
-                {
-                    if (!File.Exists("dv_serial.exe")) return;
-                    cmd.StartInfo.FileName = "dv_serial.exe";
-                }
-                else
-                {
-                    if (!File.Exists("dv_serial")) return;
-                    cmd.StartInfo.FileName = "dv_serial";
-                }
-                cmd.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                cmd.StartInfo.Arguments = "";
-                cmd.Start();
-                // Gives the service a second to start before the GUI begins sending to it.
-                System.Threading.Thread.Sleep(1000);
+                if (!File.Exists("dv_serial.exe")) return;
+                cmd.StartInfo.FileName = "dv_serial.exe";
             }
-            // A service that cannot be started is reported by the caller.
-            catch { throw; }
+            else
+            {
+                if (!File.Exists("dv_serial")) return;
+                cmd.StartInfo.FileName = "dv_serial";
+            }
+            cmd.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            cmd.StartInfo.Arguments = "";
+            cmd.Start();
+            // Gives the service a second to start before the GUI begins sending to it.
+            System.Threading.Thread.Sleep(1000);
         }
 
         private void PressScrollLock()
